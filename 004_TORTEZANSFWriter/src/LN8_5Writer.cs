@@ -841,22 +841,22 @@ namespace TORTEZA.NSFWriter
                 }
                 if (m_LotusNotesSession != null)
                 {
-                    Marshal.ReleaseComObject(m_LotusNotesSession);
+                    if (Marshal.IsComObject(m_LotusNotesSession)) Marshal.ReleaseComObject(m_LotusNotesSession);
                     m_LotusNotesSession = null;
                 }
                 if (this.m_MailNotesDatabase != null)
                 {
-                    Marshal.ReleaseComObject(this.m_MailNotesDatabase);
+                    if (Marshal.IsComObject(this.m_MailNotesDatabase)) Marshal.ReleaseComObject(this.m_MailNotesDatabase);
                     this.m_MailNotesDatabase = null;
                 }
                 if (this.m_NamesNotesDatabase != null)
                 {
-                    Marshal.ReleaseComObject(this.m_NamesNotesDatabase);
+                    if (Marshal.IsComObject(this.m_NamesNotesDatabase)) Marshal.ReleaseComObject(this.m_NamesNotesDatabase);
                     this.m_NamesNotesDatabase = null;
                 }
                 if (this.m_JornalNotesDatabase != null)
                 {
-                    Marshal.ReleaseComObject(this.m_JornalNotesDatabase);
+                    if (Marshal.IsComObject(this.m_JornalNotesDatabase)) Marshal.ReleaseComObject(this.m_JornalNotesDatabase);
                     this.m_JornalNotesDatabase = null;
                 }
             }
@@ -953,7 +953,7 @@ namespace TORTEZA.NSFWriter
                             m_objLogFile.LogInformation("9");
                             m_objLogFile.LogInformation("10");
                             m_objLogFile.LogInformation(" " + writer.ErrorMsg);
-                            Marshal.ReleaseComObject(writer);
+                            if (Marshal.IsComObject(writer)) Marshal.ReleaseComObject(writer);
                             return flag;
                         }
                         flag = false;
@@ -2078,14 +2078,14 @@ namespace TORTEZA.NSFWriter
                 // The document and the last embedded object and rich-text item are released even
                 // when the document was not written. Earlier embedded objects from the loop are
                 // not released here.
-                Marshal.ReleaseComObject(MailDoc);
+                if (Marshal.IsComObject(MailDoc)) Marshal.ReleaseComObject(MailDoc);
                 if (obj2 != null)
                 {
-                    Marshal.ReleaseComObject(obj2);
+                    if (Marshal.IsComObject(obj2)) Marshal.ReleaseComObject(obj2);
                 }
                 if (item != null)
                 {
-                    Marshal.ReleaseComObject(item);
+                    if (Marshal.IsComObject(item)) Marshal.ReleaseComObject(item);
                 }
             }
             catch (Exception exception3)
@@ -2206,14 +2206,14 @@ namespace TORTEZA.NSFWriter
                     flag = false;
                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToCalDoc", "Document object is null or folder path is null");
                 }
-                Marshal.ReleaseComObject(CalDoc);
+                if (Marshal.IsComObject(CalDoc)) Marshal.ReleaseComObject(CalDoc);
                 if (obj2 != null)
                 {
-                    Marshal.ReleaseComObject(obj2);
+                    if (Marshal.IsComObject(obj2)) Marshal.ReleaseComObject(obj2);
                 }
                 if (item != null)
                 {
-                    Marshal.ReleaseComObject(item);
+                    if (Marshal.IsComObject(item)) Marshal.ReleaseComObject(item);
                 }
             }
             catch (Exception exception3)
