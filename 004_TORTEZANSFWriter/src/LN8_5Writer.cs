@@ -477,7 +477,7 @@ namespace TORTEZA.NSFWriter
                                 // reported so the caller can record the original name.
                                 if (buffer2.Length > 130)
                                 {
-                                    string str4 = "\\UpdatedFolder\\" + str3.Substring(str3.LastIndexOf("\\") + 1);
+                                    string str4 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + str3.Substring(str3.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                                     p_objNotesDB.EnableFolder(str4.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                     ExportFileInfo eptFileInfo = new ExportFileInfo();
                                     eptFileInfo.OriginalFileName = str3;
@@ -645,7 +645,7 @@ namespace TORTEZA.NSFWriter
                             byte[] buffer2 = Encoding.UTF8.GetBytes(fullPath);
                             if (buffer2.Length > 130)
                             {
-                                string str9 = "\\UpdatedFolder\\" + fullPath.Substring(fullPath.LastIndexOf("\\") + 1);
+                                string str9 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                                 // The result of AddToView is not checked, so this mail is always
                                 // reported as a success.
                                 this.m_LNWriter.AddToView(str9.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
@@ -762,11 +762,11 @@ namespace TORTEZA.NSFWriter
                                 }
                                 byte[] buffer2 = Encoding.UTF8.GetBytes(fullPath);
                                 // Same 130-byte rule as CreateOverflowNSF. The ChangedFileName
-                                // sent to listeners keeps its leading "\", while the folder is
+                                // sent to listeners keeps its leading separator, while the folder is
                                 // enabled without it.
                                 if (buffer2.Length > 130)
                                 {
-                                    string str5 = "\\UpdatedFolder\\" + fullPath.Substring(fullPath.LastIndexOf("\\") + 1);
+                                    string str5 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
                                     notesDb.EnableFolder(str5.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                     ExportFileInfo eptFileInfo = new ExportFileInfo();
                                     eptFileInfo.OriginalFileName = fullPath;
