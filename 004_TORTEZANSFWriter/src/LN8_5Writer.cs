@@ -272,24 +272,24 @@ namespace TORTEZA.NSFWriter
             string folderName = null;
             bool f_IsValid = true;
             ItemInfo f_objItemInfo = null;
+            bool flag2 = true;
             try
             {
                 if (p_objFolder == null)
                 {
                     return f_IsValid;
                 }
-                // f_IsValid is never reset to true between items. Once one item fails, every later
-                // item in the batch is also reported as a failure.
                 foreach (GenericMessageItem item in p_objItems)
                 {
                     f_objItemInfo = new ItemInfo();
+                    f_IsValid = true;
                     try
                     {
                         folderName = p_objFolder.m_folderPath;
                         f_objItemInfo.FolderPath = folderName;
                         f_objItemInfo.ReaderID = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
-                        // A null item is still reported, as a success unless an earlier item
-                        // failed. Its ItemInfo carries only the folder path and reader ID.
+                        // A null item is still reported, as a success. Its ItemInfo carries only
+                        // the folder path and reader ID.
                         if (item != null)
                         {
                             this.Add(folderName, ref f_IsValid, ref f_objItemInfo, item);
@@ -315,6 +315,7 @@ namespace TORTEZA.NSFWriter
                         }
                         else
                         {
+                            flag2 = false;
                             f_objItemInfo.ErrorMsg = "Failed to export";
                             base.RaiseOnExportFailure(f_objItemInfo);
                         }
@@ -336,7 +337,7 @@ namespace TORTEZA.NSFWriter
                 p_objFolder = null;
                 p_objItems = null;
             }
-            return f_IsValid;
+            return f_IsValid && flag2;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -355,13 +356,14 @@ namespace TORTEZA.NSFWriter
                 for (int i = 0; i < p_objParams.Length; i++)
                 {
                     f_objItemInfo = new ItemInfo();
+                    f_IsValid = true;
                     try
                     {
                         folderName = p_objFolder.m_folderPath;
                         f_objItemInfo.FolderPath = folderName;
                         f_objItemInfo.ReaderID = p_objFolder.m_objFolderID.m_objMailboxId.m_strReaderID;
                         // An entry whose objGenericMsgItem is null is skipped, but it is still
-                        // reported as a success unless an earlier entry failed.
+                        // reported as a success.
                         if (p_objParams[i].objGenericMsgItem != null)
                         {
                             this.Add(folderName, ref f_IsValid, ref f_objItemInfo, p_objParams[i].objGenericMsgItem);
