@@ -1272,13 +1272,10 @@ namespace TORTEZA.NSFWriter
                     if (p_IsLarger)
                     {
                         int num = 0;
-                        file = this.m_DestionationPath;
-                        path = Path.GetDirectoryName(this.m_DestionationPath);
                         while (File.Exists(file))
                         {
                             file = path + @"\" + this.m_NSFFile + "_Journal(" + ++num + ").nsf";
                         }
-                        this.m_DestionationPath = file;
                     }
                     if (!File.Exists(file))
                     {
@@ -1293,9 +1290,7 @@ namespace TORTEZA.NSFWriter
                     }
                     else
                     {
-                        // This reopens m_DestionationPath, which without a rollover is the mail
-                        // file rather than the _Journal file that was tested above.
-                        database2 = m_LotusNotesSession.GetDatabase("", this.m_DestionationPath, false);
+                        database2 = m_LotusNotesSession.GetDatabase("", file, false);
                     }
                 }
                 else
