@@ -1,6 +1,8 @@
 using System;
 using System.Collections.Generic;
 using System.IO;
+using System.Linq;
+using System.Text.RegularExpressions;
 using TORTEZA.NSFWriter;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
@@ -47,12 +49,31 @@ namespace NSFWriterTests
             return File.ReadAllText(Path.Combine(Folder, p_strFileName));
         }
 
+        /// <summary>
+        /// The saved document in the file that holds p_strLine: its items, and the folders it
+        /// was put in.
+        /// </summary>
+        public string Document(string p_strLine, string p_strFileName = "Mail.nsf")
+        {
+            return Regex.Split(Text(p_strFileName), "(?m)^(?=document [0-9A-F]+ (?:read|unread)$)").Single(block => block.Contains(p_strLine));
+        }
+
         public bool Add(string p_strFolder, GenericMessageItem p_objItem)
+        {
+            return AddTo(Writer, p_strFolder, p_objItem);
+        }
+
+        public static bool AddTo(NSFWriter p_objWriter, string p_strFolder, GenericMessageItem p_objItem)
         {
             CreateParams createParams = new CreateParams();
             createParams.objGenericMsgItem = p_objItem;
-            return Writer.AddItem(NewFolder(p_strFolder), createParams);
+            return p_objWriter.AddItem(NewFolder(p_strFolder), createParams);
         }
+
+        /// <summary>
+        /// Five 30-character levels and a leaf: over the 130 bytes a folder path may have.
+        /// </summary>
+        public static readonly string DeepPath = string.Join(Path.DirectorySeparatorChar.ToString(), Enumerable.Range(1, 5).Select(i => new string((char)('a' + i), 30))) + Path.DirectorySeparatorChar + "Leaf";
 
         public static Folder NewFolder(string p_strPath)
         {
