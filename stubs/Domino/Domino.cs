@@ -17,7 +17,7 @@ namespace Domino
 {
     public enum EMBED_TYPE
     {
-        EMBED_ATTACHMENT = 1454,
+        EMBED_ATTACHMENT,
     }
 
     public interface NotesSession
