@@ -1,6 +1,7 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Text.RegularExpressions;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using Xunit;
@@ -84,6 +85,20 @@ namespace NSFWriterTests
                 Assert.Contains(" in folder Sent Mail" + Environment.NewLine, run.Document("Subject = From 4"));
                 Assert.Contains(" in folder UpdatedFolder" + sep + "Leaf" + Environment.NewLine, run.Document("Subject = From " + WriterRun.DeepPath.Length));
                 Assert.Equal(2, File.ReadAllLines(Path.Combine(run.Folder, "Mail.nsf")).Count(line => line.StartsWith("folder ")));
+            }
+        }
+
+        [Fact]
+        public void AnEmlFileThatCannotBeImportedIsReportedFailed()
+        {
+            using (WriterRun run = new WriterRun())
+            {
+                Mail missing = new Mail { m_strFolderPath = "Inbox", m_strEMLFilePath = Path.Combine(run.Folder, "nothere.eml") };
+                Assert.False(run.Add("Inbox", missing));
+                Assert.True(run.Add("Inbox", NewEmlMail(run, "Inbox", "Imported")));
+                Assert.Equal(missing.m_strEMLFilePath, Assert.Single(run.Failed).EmlPath);
+                Assert.Equal("Imported", Assert.Single(run.Written).Subject);
+                Assert.Single(Regex.Matches(run.Text(), "(?m)^document [0-9A-F]+ (?:read|unread)$"));
             }
         }
 

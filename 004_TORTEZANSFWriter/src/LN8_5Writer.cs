@@ -648,13 +648,11 @@ namespace TORTEZA.NSFWriter
                             if (buffer2.Length > 130)
                             {
                                 string str9 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
-                                // The result of AddToView is not checked, so this mail is always
-                                // reported as a success.
-                                this.m_LNWriter.AddToView(str9.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
+                                f_IsValid = this.m_LNWriter.AddToView(str9.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
                             }
                             else
                             {
-                                this.m_LNWriter.AddToView(fullPath.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
+                                f_IsValid = this.m_LNWriter.AddToView(fullPath.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
                             }
                         }
                         f_objItemInfo.Subject = objMail.Subject;
