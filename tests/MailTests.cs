@@ -103,6 +103,19 @@ namespace NSFWriterTests
         }
 
         [Fact]
+        public void AnItemWhoseWriteThrowsIsReportedFailed()
+        {
+            using (WriterRun run = new WriterRun())
+            {
+                // The folder name is trimmed before the EML import: a folder without a path throws.
+                Mail mail = NewEmlMail(run, "Inbox", "No folder");
+                Assert.False(run.Writer.AddItem(new Folder(), new CreateParams { objGenericMsgItem = mail }));
+                Assert.Equal("Failed to export", Assert.Single(run.Failed).ErrorMsg);
+                Assert.Empty(run.Written);
+            }
+        }
+
+        [Fact]
         public void BothAddFolderItemsReportEachItemOnItsOwn()
         {
             using (WriterRun run = new WriterRun())

@@ -699,6 +699,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception exception)
             {
+                f_IsValid = false;
                 m_objLogFile.LogError("LN8_5Writer", "Add()", exception);
                 // A full disk is detected by matching the exception text. If the Notes error
                 // wording differs, no drive-full event is raised.
