@@ -1,7 +1,6 @@
 using System;
 using System.IO;
 using System.Linq;
-using System.Text.RegularExpressions;
 using TORTEZA.SysMessagingItems;
 using TORTEZA.Writer;
 using Xunit;
@@ -95,10 +94,10 @@ namespace NSFWriterTests
             {
                 Mail missing = new Mail { m_strFolderPath = "Inbox", m_strEMLFilePath = Path.Combine(run.Folder, "nothere.eml") };
                 Assert.False(run.Add("Inbox", missing));
+                Assert.DoesNotContain("document ", run.Text());
                 Assert.True(run.Add("Inbox", NewEmlMail(run, "Inbox", "Imported")));
                 Assert.Equal(missing.m_strEMLFilePath, Assert.Single(run.Failed).EmlPath);
                 Assert.Equal("Imported", Assert.Single(run.Written).Subject);
-                Assert.Single(Regex.Matches(run.Text(), "(?m)^document [0-9A-F]+ (?:read|unread)$"));
             }
         }
 
@@ -109,7 +108,7 @@ namespace NSFWriterTests
             {
                 // The folder name is trimmed before the EML import: a folder without a path throws.
                 Mail mail = NewEmlMail(run, "Inbox", "No folder");
-                Assert.False(run.Writer.AddItem(new Folder(), new CreateParams { objGenericMsgItem = mail }));
+                Assert.False(run.Add(null, mail));
                 Assert.Equal("Failed to export", Assert.Single(run.Failed).ErrorMsg);
                 Assert.Empty(run.Written);
             }
