@@ -159,5 +159,25 @@ namespace NSFWriterTests
                 Assert.DoesNotContain("Goes on", run.Text());
             }
         }
+
+        [Fact]
+        public void AnItemWhoseFileCannotBeMadeIsReportedFailed()
+        {
+            using (WriterRun run = new WriterRun("Mail.nsf", TORTEZA.Writer.SysWriterCommon.Mode.CREATE, 200))
+            {
+                Assert.True(run.Writer.AddFolder(WriterRun.NewFolder("Inbox")));
+                Assert.True(run.Add("Inbox", WriterRun.NewMail("Inbox", "Fills the file")));
+                foreach (string name in new[] { "Mail(1).nsf", "Mail_Names.nsf", "Mail_Journal.nsf" })
+                {
+                    Directory.CreateDirectory(Path.Combine(run.Folder, name));
+                }
+
+                Assert.False(run.Add("Inbox", WriterRun.NewMail("Inbox", "No file for it")));
+                Assert.False(run.Add("Contacts", new ContactItem { FirstName = "Carol", LastName = "Jones" }));
+                Assert.False(run.Add("Diary", new JournalItem { Subject = "No journal for it" }));
+                Assert.Equal(3, run.Failed.Count);
+                Assert.Single(run.Written);
+            }
+        }
     }
 }

@@ -1040,8 +1040,7 @@ namespace TORTEZA.NSFWriter
                     {
                         str10 = CommonMessageLiterals.MailTemplate;
                         template = m_LotusNotesSession.GetEnvironmentString(str10, true);
-                        database3 = m_LotusNotesSession.GetDatabase("", template.Trim(), false);
-                        MailNotesDatabase = database3.CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
+                        MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
                         database3 = MailNotesDatabase;
                         this.m_MailNotesDatabase = database3;
@@ -1068,8 +1067,7 @@ namespace TORTEZA.NSFWriter
                         this.m_DestionationPath = str8;
                         str11 = CommonMessageLiterals.MailTemplate;
                         template = m_LotusNotesSession.GetEnvironmentString(str11, true);
-                        database3 = m_LotusNotesSession.GetDatabase("", template.Trim(), false);
-                        MailNotesDatabase = database3.CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
+                        MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
                         database3 = MailNotesDatabase;
                         this.m_MailNotesDatabase = database3;
@@ -1151,8 +1149,7 @@ namespace TORTEZA.NSFWriter
                         this.m_DestionationPath = str9;
                         str12 = CommonMessageLiterals.MailTemplate;
                         template = m_LotusNotesSession.GetEnvironmentString(str12, true);
-                        database3 = m_LotusNotesSession.GetDatabase("", template.Trim(), false);
-                        MailNotesDatabase = database3.CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
+                        MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
                         database3 = MailNotesDatabase;
                         if (this.m_LNWriter != null)
@@ -1167,8 +1164,7 @@ namespace TORTEZA.NSFWriter
                     {
                         str11 = CommonMessageLiterals.MailTemplate;
                         template = m_LotusNotesSession.GetEnvironmentString(str11, true);
-                        database3 = m_LotusNotesSession.GetDatabase("", template.Trim(), false);
-                        MailNotesDatabase = database3.CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
+                        MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
                         database3 = MailNotesDatabase;
                         if (this.m_LNWriter != null)
@@ -1234,8 +1230,7 @@ namespace TORTEZA.NSFWriter
                         // always uses the "pernames.ntf" template.
                         m_LotusNotesSession.GetEnvironmentString(templateServerName, true);
                         str = "pernames.ntf";
-                        database2 = m_LotusNotesSession.GetDatabase("", str, false);
-                        ContactsDatabase = database2.CreateCopy("", file, CommonMessageLiterals.Size);
+                        ContactsDatabase = m_LotusNotesSession.GetDatabase("", str, false).CreateCopy("", file, CommonMessageLiterals.Size);
                         ContactsDatabase.Title = CommonMessageLiterals.NSFNamesTittle;
                         database2 = ContactsDatabase;
                         return database2;
@@ -1281,8 +1276,7 @@ namespace TORTEZA.NSFWriter
                         string template = "notebook8.ntf";
                         string templateServerName = CommonMessageLiterals.JournalTemplate;
                         m_LotusNotesSession.GetEnvironmentString(templateServerName, true);
-                        database2 = m_LotusNotesSession.GetDatabase("", template, false);
-                        journalDataBase = database2.CreateCopy("", file, CommonMessageLiterals.Size);
+                        journalDataBase = m_LotusNotesSession.GetDatabase("", template, false).CreateCopy("", file, CommonMessageLiterals.Size);
                         journalDataBase.Title = CommonMessageLiterals.NSFJournalTittle;
                         database2 = journalDataBase;
                         Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
