@@ -38,7 +38,8 @@ namespace NSFWriterTests
                 AppointmentItem weekly = NewAppointment("Weekly", new Recurrence { RecurrencePattern = RecType.REC_WEEKLY, WeeklyRecurrence = new WeeklyRecurrence { Occurrence = 4, Interval = 1, NoEndDate = true, WeekDays = new[] { "1", "3" } } });
                 AppointmentItem monthly = NewAppointment("Monthly", new Recurrence { RecurrencePattern = RecType.REC_MONTHLY, MonthlyRecurrence = new MonthlyRecurrence { Occurrence = 3, Interval = 1, RepeatforUnit = "M", RecSubType = RecSubType.RecMonth, Week_Day = "2.1" } });
                 AppointmentItem yearly = NewAppointment("Yearly", new Recurrence { RecurrencePattern = RecType.REC_YEARLY, MoveRecurrence = MoveRecurrence.MOV_BACKWARD, YearlyRecurrence = new YearlyRecurrence { Occurrence = 2, Interval = 1 } });
-                foreach (AppointmentItem entry in new[] { daily, weekly, monthly, yearly })
+                AppointmentItem once = new AppointmentItem { Subject = "Once", Start = new DateTime(2026, 12, 16, 10, 0, 0), End = new DateTime(2026, 12, 16, 11, 0, 0) };
+                foreach (AppointmentItem entry in new[] { daily, weekly, monthly, yearly, once })
                 {
                     Assert.True(run.Add("Calendar", entry));
                 }
@@ -53,8 +54,9 @@ namespace NSFWriterTests
                 AssertLines(run.Document("Subject = Yearly"), "RepeatUnit = YD", "RepeatForUnit = Y", "RepeatWeekends = D");
                 Assert.DoesNotContain("RepeatWeekends", run.Document("Subject = Weekly"));
                 Assert.DoesNotContain("$Alarm", run.Document("Subject = Weekly"));
+                Assert.DoesNotContain("Repeat", run.Document("Subject = Once"));
                 Assert.All(run.Written, info => Assert.Equal(ItemType.CALENDER, info.Type));
-                Assert.Equal(4, run.Written.Count);
+                Assert.Equal(5, run.Written.Count);
             }
         }
 

@@ -2679,10 +2679,10 @@ namespace TORTEZA.NSFWriter
             try
             {
                 Recurrence recurrenceObject = p_objCal.RecurrenceObject;
-                CalDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
-                CalDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
                 if (recurrenceObject != null)
                 {
+                    CalDoc.AppendItemValue(CommonCalLiterals.Repeats, "1");
+                    CalDoc.AppendItemValue(CommonCalLiterals.OrgRepeats, "1");
                     switch (recurrenceObject.RecurrencePattern)
                     {
                         case TORTEZA.SysMessagingItems.RecType.REC_DAILY:
