@@ -36,10 +36,11 @@ namespace NSFWriterTests
                 daily.ReminderSet = true;
                 daily.ReminderMinutesBeforeStart = 15;
                 AppointmentItem weekly = NewAppointment("Weekly", new Recurrence { RecurrencePattern = RecType.REC_WEEKLY, WeeklyRecurrence = new WeeklyRecurrence { Occurrence = 4, Interval = 1, NoEndDate = true, WeekDays = new[] { "1", "3" } } });
-                AppointmentItem monthly = NewAppointment("Monthly", new Recurrence { RecurrencePattern = RecType.REC_MONTHLY, MonthlyRecurrence = new MonthlyRecurrence { Occurrence = 3, Interval = 1, RepeatforUnit = "M", RecSubType = RecSubType.RecMonth, Week_Day = "2.1" } });
+                AppointmentItem monthly = NewAppointment("Monthly", new Recurrence { RecurrencePattern = RecType.REC_MONTHLY, MonthlyRecurrence = new MonthlyRecurrence { Occurrence = 3, Interval = 1, RepeatforUnit = "M", RecSubType = RecSubType.RecMonth, DayOfMonth = 15 } });
+                AppointmentItem monthlyNth = NewAppointment("Nth weekday", new Recurrence { RecurrencePattern = RecType.REC_MONTHLY, MonthlyRecurrence = new MonthlyRecurrence { Occurrence = 3, Interval = 1, RecSubType = RecSubType.RecMonthNth, Week_Day = "3.2" } });
                 AppointmentItem yearly = NewAppointment("Yearly", new Recurrence { RecurrencePattern = RecType.REC_YEARLY, MoveRecurrence = MoveRecurrence.MOV_BACKWARD, YearlyRecurrence = new YearlyRecurrence { Occurrence = 2, Interval = 1 } });
                 AppointmentItem once = new AppointmentItem { Subject = "Once", Start = new DateTime(2026, 12, 16, 10, 0, 0), End = new DateTime(2026, 12, 16, 11, 0, 0) };
-                foreach (AppointmentItem entry in new[] { daily, weekly, monthly, yearly, once })
+                foreach (AppointmentItem entry in new[] { daily, weekly, monthly, monthlyNth, yearly, once })
                 {
                     Assert.True(run.Add("Calendar", entry));
                 }
@@ -50,13 +51,14 @@ namespace NSFWriterTests
                     "$AlarmOffset = 15", "$AlarmUnit = M", "Repeats = 1", "RepeatUnit = D", "RepeatFor = 5", "RepeatInterval = 2",
                     "RepeatForUnit = D", "RepeatHow = F", "RepeatWeekends = F", "RepeatStartDate = 2026-12-15 00:00:00", "RepeatUntil = 2027-03-15 00:00:00");
                 AssertLines(run.Document("Subject = Weekly"), "RepeatUnit = W", "RepeatAdjust = 1; 3", "RepeatForUnit = W", "RepeatHow = U");
-                AssertLines(run.Document("Subject = Monthly"), "RepeatUnit = MD", "RepeatAdjust = 2.1", "RepeatForUnit = M", "RepeatHow = F");
+                AssertLines(run.Document("Subject = Monthly"), "RepeatUnit = MD", "RepeatAdjust = 15", "RepeatForUnit = M", "RepeatHow = F");
+                AssertLines(run.Document("Subject = Nth weekday"), "RepeatUnit = MP", "RepeatAdjust = 3.2");
                 AssertLines(run.Document("Subject = Yearly"), "RepeatUnit = YD", "RepeatForUnit = Y", "RepeatWeekends = D");
                 Assert.DoesNotContain("RepeatWeekends", run.Document("Subject = Weekly"));
                 Assert.DoesNotContain("$Alarm", run.Document("Subject = Weekly"));
                 Assert.DoesNotContain("Repeat", run.Document("Subject = Once"));
                 Assert.All(run.Written, info => Assert.Equal(ItemType.CALENDER, info.Type));
-                Assert.Equal(5, run.Written.Count);
+                Assert.Equal(6, run.Written.Count);
             }
         }
 

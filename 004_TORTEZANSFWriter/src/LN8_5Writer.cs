@@ -2734,12 +2734,12 @@ namespace TORTEZA.NSFWriter
                             if (recurrenceObject.MonthlyRecurrence.RecSubType == TORTEZA.SysMessagingItems.RecSubType.RecMonthNth)
                             {
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MP");
-                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, recurrenceObject.MonthlyRecurrence.DayOfMonth);
+                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, recurrenceObject.MonthlyRecurrence.Week_Day);
                             }
                             else
                             {
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "MD");
-                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, recurrenceObject.MonthlyRecurrence.Week_Day);
+                                CalDoc.AppendItemValue(CommonCalLiterals.RepeatAdjust, recurrenceObject.MonthlyRecurrence.DayOfMonth);
                             }
                             if (string.IsNullOrEmpty(recurrenceObject.MonthlyRecurrence.RepeatforUnit))
                             {
