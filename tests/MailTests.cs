@@ -140,18 +140,22 @@ namespace NSFWriterTests
         [Fact]
         public void AtTheSizeLimitTheNextItemGoesIntoANumberedFile()
         {
-            using (WriterRun run = new WriterRun("Mail.nsf", TORTEZA.Writer.SysWriterCommon.Mode.CREATE, 200))
+            using (WriterRun run = new WriterRun("Mail.nsf", TORTEZA.Writer.SysWriterCommon.Mode.CREATE, 400))
             {
                 Folder inbox = WriterRun.NewFolder("Inbox");
                 Assert.True(run.Writer.AddFolder(inbox));
-                Assert.True(run.Add("Inbox", WriterRun.NewMail("Inbox", "Fills the file")));
+                Assert.True(run.Add("Inbox", WriterRun.NewMail("Inbox", "Fills the file" + new string('.', 100))));
+                // The names and journal files roll over on their own size, not the mail file's.
                 JournalItem journal = new JournalItem { Subject = "Journal after the limit" };
-                Assert.True(run.Writer.AddFolderItems(WriterRun.NewFolder("Diary"), new GenericMessageItem[] { journal }));
+                Assert.True(run.Writer.AddFolderItems(WriterRun.NewFolder("Diary"), new GenericMessageItem[] { journal, new JournalItem { Subject = "Also" } }));
+                Assert.True(run.Writer.AddFolderItems(WriterRun.NewFolder("Contacts"), new GenericMessageItem[] { new ContactItem { FirstName = "Carol" }, new ContactItem { FirstName = "Dan" } }));
                 Assert.True(run.Add(WriterRun.DeepPath, NewEmlMail(run, WriterRun.DeepPath, "Goes on")));
 
                 Assert.Contains("  Subject = Fills the file", run.Text());
                 Assert.Contains("  Subject = Journal after the limit", run.Text("Mail_Journal.nsf"));
                 Assert.False(File.Exists(Path.Combine(run.Folder, "Mail_Journal(1).nsf")));
+                Assert.Contains("  Subject = Also", run.Text("Mail_Journal.nsf"));
+                Assert.Contains("  FirstName = Dan", run.Text("Mail_Names.nsf"));
                 string sep = Path.DirectorySeparatorChar.ToString();
                 Assert.Contains(" in folder UpdatedFolder" + sep + "Leaf", run.Document("Subject = Goes on", "Mail(1).nsf"));
                 string[] folders = File.ReadAllLines(Path.Combine(run.Folder, "Mail(1).nsf")).Where(line => line.StartsWith("folder ")).ToArray();

@@ -44,6 +44,8 @@ namespace TORTEZA.NSFWriter
         private NotesDatabase m_NamesNotesDatabase;
         private NotesDatabase m_JornalNotesDatabase;
         private string m_DestionationPath;
+        private string m_NamesPath;
+        private string m_JournalPath;
         private string m_NSFFile;
         private bool m_IsHTML;
         private long m_Size;
@@ -425,7 +427,7 @@ namespace TORTEZA.NSFWriter
                 {
                     if (this.m_Size != 0L)
                     {
-                        p_IsLarger = this.checkSize();
+                        p_IsLarger = this.checkSize(this.m_DestionationPath);
                     }
                     // The folder is created only on rollover, because on a non-rolled database the
                     // folder already exists from AddFolder.
@@ -727,7 +729,7 @@ namespace TORTEZA.NSFWriter
                     {
                         if (this.m_Size != 0L)
                         {
-                            p_IsLarger = this.checkSize();
+                            p_IsLarger = this.checkSize(this.m_DestionationPath);
                         }
                         // createNSF is called even without rollover. It reopens the current file
                         // and replaces m_LNWriter, so each folder starts with a fresh writer
@@ -927,7 +929,7 @@ namespace TORTEZA.NSFWriter
                         m_objLogFile.LogInformation("1");
                         // The result is discarded. No rollover happens on this path, only the file
                         // size is read.
-                        this.checkSize();
+                        this.checkSize(this.m_DestionationPath);
                     }
                     if (this.m_MailNotesDatabase != null)
                     {
@@ -1223,6 +1225,7 @@ namespace TORTEZA.NSFWriter
                             file = path + @"\" + this.m_NSFFile + "_Names(" + ++num + ").nsf";
                         }
                     }
+                    this.m_NamesPath = file;
                     if (!File.Exists(file))
                     {
                         string templateServerName = CommonMessageLiterals.MailTemplate;
@@ -1271,6 +1274,7 @@ namespace TORTEZA.NSFWriter
                             file = path + @"\" + this.m_NSFFile + "_Journal(" + ++num + ").nsf";
                         }
                     }
+                    this.m_JournalPath = file;
                     if (!File.Exists(file))
                     {
                         string template = "notebook8.ntf";
@@ -1314,10 +1318,10 @@ namespace TORTEZA.NSFWriter
             {
                 if (this.m_Size != 0L)
                 {
-                    p_IsLarger = this.checkSize();
+                    p_IsLarger = this.checkSize(this.m_NamesPath);
                 }
-                // The size check reads the mail file's length, not the names file's, so the names
-                // database rolls over together with the mail file.
+                // The size check reads the names file's length, so the names database rolls over
+                // when it is itself full.
                 if ((this.m_NamesNotesDatabase == null) || p_IsLarger)
                 {
                     this.m_NamesNotesDatabase = this.createNameNSF(p_IsLarger);
@@ -1376,7 +1380,7 @@ namespace TORTEZA.NSFWriter
             {
                 if (this.m_Size != 0L)
                 {
-                    p_IsLarger = this.checkSize();
+                    p_IsLarger = this.checkSize(this.m_NamesPath);
                 }
                 if ((this.m_NamesNotesDatabase == null) || p_IsLarger)
                 {
@@ -1434,7 +1438,7 @@ namespace TORTEZA.NSFWriter
             {
                 if (this.m_Size != 0L)
                 {
-                    p_IsLarger = this.checkSize();
+                    p_IsLarger = this.checkSize(this.m_DestionationPath);
                 }
                 if ((this.m_MailNotesDatabase == null) || p_IsLarger)
                 {
@@ -1492,7 +1496,7 @@ namespace TORTEZA.NSFWriter
             {
                 if (this.m_Size != 0L)
                 {
-                    p_IsLarger = this.checkSize();
+                    p_IsLarger = this.checkSize(this.m_DestionationPath);
                 }
                 if ((this.m_MailNotesDatabase == null) || p_IsLarger)
                 {
@@ -1550,7 +1554,7 @@ namespace TORTEZA.NSFWriter
             {
                 if (this.m_Size != 0L)
                 {
-                    p_IsLarger = this.checkSize();
+                    p_IsLarger = this.checkSize(this.m_JournalPath);
                 }
                 if ((this.m_JornalNotesDatabase == null) || p_IsLarger)
                 {
@@ -1608,7 +1612,7 @@ namespace TORTEZA.NSFWriter
             {
                 if (this.m_Size != 0L)
                 {
-                    p_IsLarger = this.checkSize();
+                    p_IsLarger = this.checkSize(this.m_DestionationPath);
                 }
                 if ((this.m_MailNotesDatabase == null) || p_IsLarger)
                 {
@@ -1654,14 +1658,14 @@ namespace TORTEZA.NSFWriter
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
-        private bool checkSize()
+        private bool checkSize(string p_strFile)
         {
             try
             {
                 long length = 0L;
-                if (File.Exists(this.m_DestionationPath))
+                if (File.Exists(p_strFile))
                 {
-                    FileInfo info = new FileInfo(this.m_DestionationPath);
+                    FileInfo info = new FileInfo(p_strFile);
                     length = info.Length;
                     if (length >= this.m_Size)
                     {
