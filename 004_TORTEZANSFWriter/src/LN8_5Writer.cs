@@ -2425,14 +2425,8 @@ namespace TORTEZA.NSFWriter
                 {
                     object obj2 = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Lotus\Notes\", "Path", null);
                     string path = obj2.ToString();
-                    // When the writer DLL is not in the Notes folder, path stays the folder
-                    // itself. RegisterLNCOM takes a folder, so that is the value it needs. When
-                    // the DLL is found, path becomes the file path, and the files are then
-                    // combined under it.
-                    if (File.Exists(Path.Combine(path, "SysToolsLNWriter.dll")))
-                    {
-                        path = Path.Combine(path, "SysToolsLNWriter.dll");
-                    }
+                    // RegisterLNCOM takes the Notes folder, also when the writer DLL is in it
+                    // already: it copies the files into that folder and registers them there.
                     if (!string.IsNullOrEmpty(path))
                     {
                         RegisterLNCOM(path);
