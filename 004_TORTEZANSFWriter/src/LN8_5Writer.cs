@@ -1652,6 +1652,7 @@ namespace TORTEZA.NSFWriter
             }
             catch (Exception exception2)
             {
+                flag = false;
                 m_objLogFile.LogError("LN8_5Writer", "writeMailToNsf", exception2);
             }
             return flag;
