@@ -2542,6 +2542,7 @@ namespace TORTEZA.NSFWriter
                         }
                         catch (Exception)
                         {
+                            m_LotusNotesSession = null;
                             registerDll();
                         }
                     }
