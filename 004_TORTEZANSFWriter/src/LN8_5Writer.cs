@@ -621,10 +621,11 @@ namespace TORTEZA.NSFWriter
                             string fileName = objMail.m_strEMLFilePath;
                             string fullPath = "";
                             // The folder name is normalised exactly as in AddFolder and
-                            // CreateOverflowNSF: Sent/Drafts renamed, segments cut at 64 bytes,
-                            // long paths collapsed to UpdatedFolder. This keeps EML mail landing
-                            // in the folder those methods created.
+                            // CreateOverflowNSF: escaped sequences replaced, Sent/Drafts renamed,
+                            // segments cut at 64 bytes, long paths collapsed to UpdatedFolder.
+                            // This keeps EML mail landing in the folder those methods created.
                             f_Folder = f_Folder.TrimStart(new char[] { Path.DirectorySeparatorChar });
+                            f_Folder = this.replaceCharacters(f_Folder);
                             if (f_Folder.ToUpper() == "SENT")
                             {
                                 f_Folder = "Sent Mail";
