@@ -2751,9 +2751,6 @@ namespace TORTEZA.NSFWriter
                                 CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, recurrenceObject.MonthlyRecurrence.RepeatforUnit);
                             }
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, recurrenceObject.MonthlyRecurrence.Occurrence);
-                            // RepeatForUnit is appended a second time here without the "M"
-                            // default, so an empty unit gives a second value for the same field.
-                            CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, recurrenceObject.MonthlyRecurrence.RepeatforUnit);
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, recurrenceObject.MonthlyRecurrence.Interval);
                             if (recurrenceObject.MonthlyRecurrence.NoEndDate)
                             {
@@ -2767,7 +2764,6 @@ namespace TORTEZA.NSFWriter
 
                         case TORTEZA.SysMessagingItems.RecType.REC_YEARLY:
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatFor, recurrenceObject.YearlyRecurrence.Occurrence);
-                            CalDoc.AppendItemValue(CommonCalLiterals.RepeatForUnit, recurrenceObject.YearlyRecurrence.RepeatforUnit);
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatUnit, "YD");
                             CalDoc.AppendItemValue(CommonCalLiterals.RepeatInterval, recurrenceObject.YearlyRecurrence.Interval);
                             if (recurrenceObject.YearlyRecurrence.NoEndDate)
