@@ -1010,90 +1010,77 @@ namespace TORTEZA.NSFWriter
         private NotesDatabase createNSF(bool p_IsLarger)
         {
             NotesDatabase MailNotesDatabase = null;
-            NotesDatabase database3 = null;
+            NotesDatabase database = null;
             string template = null;
             try
             {
                 if (m_LotusNotesSession != null)
                 {
-                    string str7;
-                    int num;
-                    string str8;
-                    string str9;
-                    int num2;
-                    string str10;
-                    string str11;
                     if (p_IsLarger)
                     {
-                        str7 = null;
-                        str8 = null;
-                        num = 0;
+                        int number = 0;
                         this.m_MailNotesDatabase = null;
-                        str7 = this.m_DestionationPath;
-                        str8 = Path.GetDirectoryName(this.m_DestionationPath);
+                        string file = this.m_DestionationPath;
+                        string path = Path.GetDirectoryName(this.m_DestionationPath);
                         // Numbering counts up from 1 until it finds a free name. For example, with
                         // Export.nsf and Export(1).nsf present, the result is Export(2).nsf.
-                        while (File.Exists(str7))
+                        while (File.Exists(file))
                         {
-                            str7 = str8 + @"\" + this.m_NSFFile + "(" + ++num + ").nsf";
+                            file = path + @"\" + this.m_NSFFile + "(" + ++number + ").nsf";
                         }
-                        this.m_DestionationPath = str7;
+                        this.m_DestionationPath = file;
                     }
                     if (!File.Exists(this.m_DestionationPath))
                     {
-                        str10 = CommonMessageLiterals.MailTemplate;
-                        template = m_LotusNotesSession.GetEnvironmentString(str10, true);
+                        template = m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.MailTemplate, true);
                         MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
-                        database3 = MailNotesDatabase;
-                        this.m_MailNotesDatabase = database3;
+                        database = MailNotesDatabase;
+                        this.m_MailNotesDatabase = database;
                         if (this.m_LNWriter != null)
                         {
                             this.m_LNWriter.DataBaseClose();
                         }
                         this.m_LNWriter = new LotusNotesWriterClass();
                         this.m_LNWriter.Initialize(null, this.m_DestionationPath, null);
-                        return database3;
+                        return database;
                     }
                     if (this.m_MailNotesDatabase == null)
                     {
-                        str8 = null;
-                        str9 = null;
-                        num2 = 0;
+                        int number = 0;
                         this.m_MailNotesDatabase = null;
-                        str8 = this.m_DestionationPath;
-                        str9 = Path.GetDirectoryName(this.m_DestionationPath);
-                        while (File.Exists(str8))
+                        string file = this.m_DestionationPath;
+                        string path = Path.GetDirectoryName(this.m_DestionationPath);
+                        while (File.Exists(file))
                         {
-                            str8 = str9 + @"\" + this.m_NSFFile + "(" + ++num2 + ").nsf";
+                            file = path + @"\" + this.m_NSFFile + "(" + ++number + ").nsf";
                         }
-                        this.m_DestionationPath = str8;
-                        str11 = CommonMessageLiterals.MailTemplate;
-                        template = m_LotusNotesSession.GetEnvironmentString(str11, true);
+                        this.m_DestionationPath = file;
+                        template = m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.MailTemplate, true);
                         MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
-                        database3 = MailNotesDatabase;
-                        this.m_MailNotesDatabase = database3;
+                        database = MailNotesDatabase;
+                        this.m_MailNotesDatabase = database;
                         if (this.m_LNWriter != null)
                         {
                             this.m_LNWriter.DataBaseClose();
                         }
                         this.m_LNWriter = new LotusNotesWriterClass();
                         this.m_LNWriter.Initialize(null, this.m_DestionationPath, null);
-                        return database3;
+                        return database;
                     }
-                    database3 = m_LotusNotesSession.GetDatabase("", this.m_DestionationPath, false);
-                    this.m_MailNotesDatabase = database3;
+                    database = m_LotusNotesSession.GetDatabase("", this.m_DestionationPath, false);
+                    this.m_MailNotesDatabase = database;
                     if (this.m_LNWriter != null)
                     {
                         this.m_LNWriter.DataBaseClose();
                     }
                     this.m_LNWriter = new LotusNotesWriterClass();
                     this.m_LNWriter.Initialize(null, this.m_DestionationPath, null);
-                    return database3;
+                    return database;
                 }
                 m_objLogFile.LogError("LN8_5Writer", "createNSF", "Lotus notes session is null.");
-                return database3;
+                return database;
             }
             catch (Exception exception)
             {
@@ -1102,7 +1089,7 @@ namespace TORTEZA.NSFWriter
                 {
                     this.m_DriveFullHandler();
                 }
-                return database3;
+                return database;
             }
         }
 
@@ -1110,82 +1097,69 @@ namespace TORTEZA.NSFWriter
         private NotesDatabase createNSF(bool p_IsLarger, TORTEZA.Writer.SysWriterCommon.Mode p_NSFFileMode)
         {
             NotesDatabase MailNotesDatabase = null;
-            NotesDatabase database3 = null;
+            NotesDatabase database = null;
             string template = null;
             try
             {
                 if (m_LotusNotesSession != null)
                 {
-                    string str8;
-                    int num;
-                    string str9;
-                    string str10;
-                    int num2;
-                    string str11;
-                    string str12;
                     if (p_IsLarger)
                     {
-                        str8 = null;
-                        str9 = null;
-                        num = 0;
+                        int number = 0;
                         this.m_MailNotesDatabase = null;
-                        str8 = this.m_DestionationPath;
-                        str9 = Path.GetDirectoryName(this.m_DestionationPath);
-                        while (File.Exists(str8))
+                        string file = this.m_DestionationPath;
+                        string path = Path.GetDirectoryName(this.m_DestionationPath);
+                        while (File.Exists(file))
                         {
-                            str8 = str9 + @"\" + this.m_NSFFile + "(" + ++num + ").nsf";
+                            file = path + @"\" + this.m_NSFFile + "(" + ++number + ").nsf";
                         }
-                        this.m_DestionationPath = str8;
+                        this.m_DestionationPath = file;
                     }
                     if (p_NSFFileMode == TORTEZA.Writer.SysWriterCommon.Mode.CREATE)
                     {
-                        str9 = null;
-                        str10 = null;
-                        num2 = 0;
+                        int number = 0;
                         this.m_MailNotesDatabase = null;
-                        str9 = this.m_DestionationPath;
-                        str10 = Path.GetDirectoryName(this.m_DestionationPath);
-                        while (File.Exists(str9))
+                        string file = this.m_DestionationPath;
+                        string path = Path.GetDirectoryName(this.m_DestionationPath);
+                        while (File.Exists(file))
                         {
-                            str9 = str10 + @"\" + this.m_NSFFile + "(" + ++num2 + ").nsf";
+                            file = path + @"\" + this.m_NSFFile + "(" + ++number + ").nsf";
                         }
-                        this.m_DestionationPath = str9;
-                        str12 = CommonMessageLiterals.MailTemplate;
-                        template = m_LotusNotesSession.GetEnvironmentString(str12, true);
+                        this.m_DestionationPath = file;
+                        template = m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.MailTemplate, true);
                         MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
-                        database3 = MailNotesDatabase;
+                        database = MailNotesDatabase;
                         if (this.m_LNWriter != null)
                         {
                             this.m_LNWriter.DataBaseClose();
                         }
                         this.m_LNWriter = new LotusNotesWriterClass();
                         this.m_LNWriter.Initialize(null, this.m_DestionationPath, null);
-                        return database3;
+                        return database;
                     }
                     if (!File.Exists(this.m_DestionationPath))
                     {
-                        str11 = CommonMessageLiterals.MailTemplate;
-                        template = m_LotusNotesSession.GetEnvironmentString(str11, true);
+                        template = m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.MailTemplate, true);
                         MailNotesDatabase = m_LotusNotesSession.GetDatabase("", template.Trim(), false).CreateCopy("", this.m_DestionationPath, CommonMessageLiterals.Size);
                         MailNotesDatabase.Title = CommonMessageLiterals.NSFTittle;
-                        database3 = MailNotesDatabase;
+                        database = MailNotesDatabase;
                         if (this.m_LNWriter != null)
                         {
                             this.m_LNWriter.DataBaseClose();
                         }
                         this.m_LNWriter = new LotusNotesWriterClass();
                         this.m_LNWriter.Initialize(null, this.m_DestionationPath, null);
-                        return database3;
+                        return database;
                     }
-                    database3 = m_LotusNotesSession.GetDatabase("", this.m_DestionationPath, false);
+                    database = m_LotusNotesSession.GetDatabase("", this.m_DestionationPath, false);
                     if (this.m_LNWriter != null)
                     {
                         this.m_LNWriter.DataBaseClose();
                     }
                     this.m_LNWriter = new LotusNotesWriterClass();
                     this.m_LNWriter.Initialize(null, this.m_DestionationPath, null);
-                    return database3;
+                    return database;
                 }
                 // This is caught just below and only logged, so the constructor receives null
                 // rather than an exception.
@@ -1198,7 +1172,7 @@ namespace TORTEZA.NSFWriter
                 {
                     this.m_DriveFullHandler();
                 }
-                return database3;
+                return database;
             }
         }
 
@@ -1206,41 +1180,39 @@ namespace TORTEZA.NSFWriter
         private NotesDatabase createNameNSF(bool p_IsLarger)
         {
             NotesDatabase ContactsDatabase = null;
-            NotesDatabase database2 = null;
-            string str = null;
+            NotesDatabase database = null;
+            string template = null;
             string file = null;
             string path = null;
             try
             {
-                file = this.m_DestionationPath;
                 path = Path.GetDirectoryName(this.m_DestionationPath);
                 file = path + @"\" + this.m_NSFFile + "_Names.nsf";
                 if (m_LotusNotesSession != null)
                 {
                     if (p_IsLarger)
                     {
-                        int num = 0;
+                        int number = 0;
                         this.m_NamesNotesDatabase = null;
                         while (File.Exists(file))
                         {
-                            file = path + @"\" + this.m_NSFFile + "_Names(" + ++num + ").nsf";
+                            file = path + @"\" + this.m_NSFFile + "_Names(" + ++number + ").nsf";
                         }
                     }
                     this.m_NamesPath = file;
                     if (!File.Exists(file))
                     {
-                        string templateServerName = CommonMessageLiterals.MailTemplate;
                         // The environment lookup result is unused, because the names database
                         // always uses the "pernames.ntf" template.
-                        m_LotusNotesSession.GetEnvironmentString(templateServerName, true);
-                        str = "pernames.ntf";
-                        ContactsDatabase = m_LotusNotesSession.GetDatabase("", str, false).CreateCopy("", file, CommonMessageLiterals.Size);
+                        m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.MailTemplate, true);
+                        template = "pernames.ntf";
+                        ContactsDatabase = m_LotusNotesSession.GetDatabase("", template, false).CreateCopy("", file, CommonMessageLiterals.Size);
                         ContactsDatabase.Title = CommonMessageLiterals.NSFNamesTittle;
-                        database2 = ContactsDatabase;
-                        return database2;
+                        database = ContactsDatabase;
+                        return database;
                     }
-                    database2 = m_LotusNotesSession.GetDatabase("", file, false);
-                    return database2;
+                    database = m_LotusNotesSession.GetDatabase("", file, false);
+                    return database;
                 }
                 throw new NSFWriterException(NSFErrorCode.SessionNull);
             }
@@ -1251,7 +1223,7 @@ namespace TORTEZA.NSFWriter
             catch (Exception exception2)
             {
                 m_objLogFile.LogError("LN8_5Writer", "createNameNSF", exception2);
-                return database2;
+                return database;
             }
         }
 
@@ -1259,36 +1231,34 @@ namespace TORTEZA.NSFWriter
         private NotesDatabase createJournalNSF(bool p_IsLarger)
         {
             NotesDatabase journalDataBase = null;
-            NotesDatabase database2 = null;
+            NotesDatabase database = null;
             try
             {
-                string file = this.m_DestionationPath;
                 string path = Path.GetDirectoryName(this.m_DestionationPath);
-                file = path + @"\" + this.m_NSFFile + "_Journal.nsf";
+                string file = path + @"\" + this.m_NSFFile + "_Journal.nsf";
                 if (m_LotusNotesSession != null)
                 {
                     if (p_IsLarger)
                     {
-                        int num = 0;
+                        int number = 0;
                         while (File.Exists(file))
                         {
-                            file = path + @"\" + this.m_NSFFile + "_Journal(" + ++num + ").nsf";
+                            file = path + @"\" + this.m_NSFFile + "_Journal(" + ++number + ").nsf";
                         }
                     }
                     this.m_JournalPath = file;
                     if (!File.Exists(file))
                     {
                         string template = "notebook8.ntf";
-                        string templateServerName = CommonMessageLiterals.JournalTemplate;
-                        m_LotusNotesSession.GetEnvironmentString(templateServerName, true);
+                        m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.JournalTemplate, true);
                         journalDataBase = m_LotusNotesSession.GetDatabase("", template, false).CreateCopy("", file, CommonMessageLiterals.Size);
                         journalDataBase.Title = CommonMessageLiterals.NSFJournalTittle;
-                        database2 = journalDataBase;
+                        database = journalDataBase;
                         Path.GetDirectoryName(Assembly.GetEntryAssembly().Location);
                     }
                     else
                     {
-                        database2 = m_LotusNotesSession.GetDatabase("", file, false);
+                        database = m_LotusNotesSession.GetDatabase("", file, false);
                     }
                 }
                 else
@@ -1304,7 +1274,7 @@ namespace TORTEZA.NSFWriter
             {
                 m_objLogFile.LogError("LN8_5Writer", "createJournalNSF", exception2);
             }
-            return database2;
+            return database;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2535,8 +2505,7 @@ namespace TORTEZA.NSFWriter
                         {
                             m_LotusNotesSession = (NotesSession) Activator.CreateInstance(type);
                             m_LotusNotesSession.Initialize(newPassword);
-                            string templateServerName = CommonMessageLiterals.MailTemplate;
-                            string environmentString = m_LotusNotesSession.GetEnvironmentString(templateServerName, true);
+                            string environmentString = m_LotusNotesSession.GetEnvironmentString(CommonMessageLiterals.MailTemplate, true);
                             // Opening the mail template here makes a missing template fail at
                             // startup instead of on the first database creation.
                             m_LotusNotesSession.GetDatabase("", environmentString.Trim(), false);
