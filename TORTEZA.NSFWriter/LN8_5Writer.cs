@@ -441,51 +441,51 @@ namespace TORTEZA.NSFWriter
                         {
                             try
                             {
-                                string str3 = "";
+                                string fullPath = "";
                                 // The leading separator is removed before splitting. Without this,
                                 // Split would yield an empty first segment and the path would
                                 // start with a doubled separator.
-                                string fullPath = f_strFolderPath.TrimStart(new char[] { Path.DirectorySeparatorChar });
+                                string folderPath = f_strFolderPath.TrimStart(new char[] { Path.DirectorySeparatorChar });
                                 // Only a top-level folder named exactly "Sent" or "Drafts"
                                 // (ignoring case) is renamed. "Inbox\Sent" is compared as a whole
                                 // string and is left unchanged.
-                                if (fullPath.ToUpper() == "SENT")
+                                if (folderPath.ToUpper() == "SENT")
                                 {
-                                    fullPath = "Sent Mail";
+                                    folderPath = "Sent Mail";
                                 }
-                                if (fullPath.ToUpper() == "DRAFTS")
+                                if (folderPath.ToUpper() == "DRAFTS")
                                 {
-                                    fullPath = "Drafts Mail";
+                                    folderPath = "Drafts Mail";
                                 }
-                                foreach (string str in fullPath.Split(new char[] { Path.DirectorySeparatorChar }))
+                                foreach (string segment in folderPath.Split(new char[] { Path.DirectorySeparatorChar }))
                                 {
-                                    byte[] bytes = Encoding.UTF8.GetBytes(str);
+                                    byte[] bytes = Encoding.UTF8.GetBytes(segment);
                                     // A segment longer than 64 UTF-8 bytes is cut to its first 62
                                     // bytes. For example, 70 ASCII characters become 62. A cut in
                                     // the middle of a multi-byte character decodes to a
                                     // replacement character.
                                     if (bytes.Length > 0x40)
                                     {
-                                        string str2 = Encoding.UTF8.GetString(bytes, 0, 0x3e);
-                                        str3 = str3 + Path.DirectorySeparatorChar + str2;
+                                        string shortSegment = Encoding.UTF8.GetString(bytes, 0, 0x3e);
+                                        fullPath = fullPath + Path.DirectorySeparatorChar + shortSegment;
                                     }
                                     else
                                     {
-                                        str3 = str3 + Path.DirectorySeparatorChar + str;
+                                        fullPath = fullPath + Path.DirectorySeparatorChar + segment;
                                     }
                                 }
-                                byte[] buffer2 = Encoding.UTF8.GetBytes(str3);
+                                byte[] pathBytes = Encoding.UTF8.GetBytes(fullPath);
                                 // If the rebuilt path is over 130 UTF-8 bytes, only its last
                                 // segment is kept, under "UpdatedFolder". For example,
                                 // "\A\B\...\Leaf" becomes "UpdatedFolder\Leaf". The rename is
                                 // reported so the caller can record the original name.
-                                if (buffer2.Length > 130)
+                                if (pathBytes.Length > 130)
                                 {
-                                    string str4 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + str3.Substring(str3.LastIndexOf(Path.DirectorySeparatorChar) + 1);
-                                    p_objNotesDB.EnableFolder(str4.TrimStart(new char[] { Path.DirectorySeparatorChar }));
+                                    string updatedPath = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+                                    p_objNotesDB.EnableFolder(updatedPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                     ExportFileInfo eptFileInfo = new ExportFileInfo();
-                                    eptFileInfo.OriginalFileName = str3;
-                                    eptFileInfo.ChangedFileName = str4;
+                                    eptFileInfo.OriginalFileName = fullPath;
+                                    eptFileInfo.ChangedFileName = updatedPath;
                                     if (this.m_FileNameChangedHandler != null)
                                     {
                                         this.m_FileNameChangedHandler(eptFileInfo);
@@ -493,7 +493,7 @@ namespace TORTEZA.NSFWriter
                                 }
                                 else
                                 {
-                                    p_objNotesDB.EnableFolder(str3.TrimStart(new char[] { Path.DirectorySeparatorChar }));
+                                    p_objNotesDB.EnableFolder(fullPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                 }
                             }
                             catch (Exception exception)
@@ -634,24 +634,24 @@ namespace TORTEZA.NSFWriter
                             {
                                 f_Folder = "Drafts Mail";
                             }
-                            foreach (string str6 in f_Folder.Split(new char[] { Path.DirectorySeparatorChar }))
+                            foreach (string segment in f_Folder.Split(new char[] { Path.DirectorySeparatorChar }))
                             {
-                                byte[] bytes = Encoding.UTF8.GetBytes(str6);
+                                byte[] bytes = Encoding.UTF8.GetBytes(segment);
                                 if (bytes.Length > 0x40)
                                 {
-                                    string str8 = Encoding.UTF8.GetString(bytes, 0, 0x3e);
-                                    fullPath = fullPath + Path.DirectorySeparatorChar + str8;
+                                    string shortSegment = Encoding.UTF8.GetString(bytes, 0, 0x3e);
+                                    fullPath = fullPath + Path.DirectorySeparatorChar + shortSegment;
                                 }
                                 else
                                 {
-                                    fullPath = fullPath + Path.DirectorySeparatorChar + str6;
+                                    fullPath = fullPath + Path.DirectorySeparatorChar + segment;
                                 }
                             }
-                            byte[] buffer2 = Encoding.UTF8.GetBytes(fullPath);
-                            if (buffer2.Length > 130)
+                            byte[] pathBytes = Encoding.UTF8.GetBytes(fullPath);
+                            if (pathBytes.Length > 130)
                             {
-                                string str9 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
-                                f_IsValid = this.m_LNWriter.AddToView(str9.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
+                                string updatedPath = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+                                f_IsValid = this.m_LNWriter.AddToView(updatedPath.TrimStart(new char[] { Path.DirectorySeparatorChar }), fileName);
                             }
                             else
                             {
@@ -717,7 +717,7 @@ namespace TORTEZA.NSFWriter
         public override bool AddFolder(Folder p_objFolder)
         {
             NotesDatabase notesDb = null;
-            string str = null;
+            string folderPath = null;
             bool f_IsValid = false;
             bool p_IsLarger = false;
             string fullPath = "";
@@ -725,7 +725,7 @@ namespace TORTEZA.NSFWriter
             {
                 if (p_objFolder != null)
                 {
-                    str = p_objFolder.m_folderPath;
+                    folderPath = p_objFolder.m_folderPath;
                     if (m_LotusNotesSession != null)
                     {
                         if (this.m_Size != 0L)
@@ -736,45 +736,45 @@ namespace TORTEZA.NSFWriter
                         // and replaces m_LNWriter, so each folder starts with a fresh writer
                         // session.
                         notesDb = this.createNSF(p_IsLarger);
-                        str = this.replaceCharacters(str);
-                        if (!string.IsNullOrEmpty(str))
+                        folderPath = this.replaceCharacters(folderPath);
+                        if (!string.IsNullOrEmpty(folderPath))
                         {
                             try
                             {
                                 fullPath = "";
-                                str = str.TrimStart(new char[] { Path.DirectorySeparatorChar });
-                                if (str.ToUpper() == "SENT")
+                                folderPath = folderPath.TrimStart(new char[] { Path.DirectorySeparatorChar });
+                                if (folderPath.ToUpper() == "SENT")
                                 {
-                                    str = "Sent Mail";
+                                    folderPath = "Sent Mail";
                                 }
-                                if (str.ToUpper() == "DRAFTS")
+                                if (folderPath.ToUpper() == "DRAFTS")
                                 {
-                                    str = "Drafts Mail";
+                                    folderPath = "Drafts Mail";
                                 }
-                                foreach (string str3 in str.Split(new char[] { Path.DirectorySeparatorChar }))
+                                foreach (string segment in folderPath.Split(new char[] { Path.DirectorySeparatorChar }))
                                 {
-                                    byte[] bytes = Encoding.UTF8.GetBytes(str3);
+                                    byte[] bytes = Encoding.UTF8.GetBytes(segment);
                                     if (bytes.Length > 0x40)
                                     {
-                                        string str4 = Encoding.UTF8.GetString(bytes, 0, 0x3e);
-                                        fullPath = fullPath + Path.DirectorySeparatorChar + str4;
+                                        string shortSegment = Encoding.UTF8.GetString(bytes, 0, 0x3e);
+                                        fullPath = fullPath + Path.DirectorySeparatorChar + shortSegment;
                                     }
                                     else
                                     {
-                                        fullPath = fullPath + Path.DirectorySeparatorChar + str3;
+                                        fullPath = fullPath + Path.DirectorySeparatorChar + segment;
                                     }
                                 }
-                                byte[] buffer2 = Encoding.UTF8.GetBytes(fullPath);
+                                byte[] pathBytes = Encoding.UTF8.GetBytes(fullPath);
                                 // Same 130-byte rule as CreateOverflowNSF. The ChangedFileName
                                 // sent to listeners keeps its leading separator, while the folder is
                                 // enabled without it.
-                                if (buffer2.Length > 130)
+                                if (pathBytes.Length > 130)
                                 {
-                                    string str5 = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
-                                    notesDb.EnableFolder(str5.TrimStart(new char[] { Path.DirectorySeparatorChar }));
+                                    string updatedPath = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
+                                    notesDb.EnableFolder(updatedPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                     ExportFileInfo eptFileInfo = new ExportFileInfo();
                                     eptFileInfo.OriginalFileName = fullPath;
-                                    eptFileInfo.ChangedFileName = str5;
+                                    eptFileInfo.ChangedFileName = updatedPath;
                                     if (this.m_FileNameChangedHandler != null)
                                     {
                                         this.m_FileNameChangedHandler(eptFileInfo);
