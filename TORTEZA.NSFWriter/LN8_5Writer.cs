@@ -274,7 +274,7 @@ namespace TORTEZA.NSFWriter
             string folderName = null;
             bool f_IsValid = true;
             ItemInfo f_objItemInfo = null;
-            bool flag2 = true;
+            bool f_AllValid = true;
             try
             {
                 if (p_objFolder == null)
@@ -317,7 +317,7 @@ namespace TORTEZA.NSFWriter
                         }
                         else
                         {
-                            flag2 = false;
+                            f_AllValid = false;
                             f_objItemInfo.ErrorMsg = "Failed to export";
                             base.RaiseOnExportFailure(f_objItemInfo);
                         }
@@ -339,7 +339,7 @@ namespace TORTEZA.NSFWriter
                 p_objFolder = null;
                 p_objItems = null;
             }
-            return f_IsValid && flag2;
+            return f_IsValid && f_AllValid;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -348,12 +348,12 @@ namespace TORTEZA.NSFWriter
             string folderName = null;
             bool f_IsValid = true;
             ItemInfo f_objItemInfo = null;
-            bool flag2 = true;
+            bool f_AllValid = true;
             try
             {
                 if (p_objFolder == null)
                 {
-                    return flag2;
+                    return f_AllValid;
                 }
                 for (int i = 0; i < p_objParams.Length; i++)
                 {
@@ -389,7 +389,7 @@ namespace TORTEZA.NSFWriter
                         }
                         else
                         {
-                            flag2 = false;
+                            f_AllValid = false;
                             f_objItemInfo.ErrorMsg = "Failed to export";
                             base.RaiseOnExportFailure(f_objItemInfo);
                         }
@@ -411,7 +411,7 @@ namespace TORTEZA.NSFWriter
                 p_objFolder = null;
                 p_objParams = null;
             }
-            return flag2;
+            return f_AllValid;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -876,7 +876,7 @@ namespace TORTEZA.NSFWriter
             string knownFolderName;
             bool flag = true;
             string folderName = string.Empty;
-            bool flag2 = false;
+            bool folderCreated = false;
             MailManipulator manipulator = null;
             Mail mail = null;
             try
@@ -942,9 +942,9 @@ namespace TORTEZA.NSFWriter
                             folderName = "LongFolderName";
                         }
                         m_objLogFile.LogInformation("4");
-                        flag2 = this.createFolder(p_strFolder.TrimEnd(new char[] { Path.DirectorySeparatorChar }));
+                        folderCreated = this.createFolder(p_strFolder.TrimEnd(new char[] { Path.DirectorySeparatorChar }));
                         m_objLogFile.LogInformation("5");
-                        if ((writer != null) && (flag2 != false))
+                        if ((writer != null) && folderCreated)
                         {
                             m_objLogFile.LogInformation("6");
                             // This second writer opens the same file that m_LNWriter already
