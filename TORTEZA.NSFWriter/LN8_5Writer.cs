@@ -1807,8 +1807,8 @@ namespace TORTEZA.NSFWriter
                 if ((TaskDoc != null) && !string.IsNullOrEmpty(p_replace))
                 {
                     TaskDoc = this.assigningPropertiesToMail(TaskDoc, CommonItemLiterals.Subject, obj_Task.Subject);
-                    NotesRichTextItem item2 = TaskDoc.CreateRichTextItem(CommonItemLiterals.Body);
-                    item2.AppendText(obj_Task.Body);
+                    NotesRichTextItem bodyItem = TaskDoc.CreateRichTextItem(CommonItemLiterals.Body);
+                    bodyItem.AppendText(obj_Task.Body);
                     TaskDoc = this.assigningPropertiesToMail(TaskDoc, CommonItemLiterals.Form, "Task");
                     if (obj_Task.StartDate != DateTime.MinValue)
                     {
@@ -1896,30 +1896,27 @@ namespace TORTEZA.NSFWriter
             try
             {
                 NotesRichTextItem item = null;
-                NotesEmbeddedObject obj2 = null;
+                NotesEmbeddedObject embeddedObject = null;
                 if ((MailDoc != null) && !string.IsNullOrEmpty(p_replace))
                 {
-                    string[] strArray2;
-                    string[] strArray3;
-                    string[] strArray4;
                     MailDoc = this.assigningPropertiesToMail(MailDoc, CommonItemLiterals.Subject, p_objMail.Subject);
                     if (!string.IsNullOrEmpty(p_objMail.To))
                     {
-                        strArray2 = p_objMail.To.Split(new char[] { ';' });
-                        MailDoc = this.assigningPropertiesToMail(MailDoc, CommonMailLiterals.SendTo, strArray2);
+                        string[] sendTo = p_objMail.To.Split(new char[] { ';' });
+                        MailDoc = this.assigningPropertiesToMail(MailDoc, CommonMailLiterals.SendTo, sendTo);
                     }
                     if (!string.IsNullOrEmpty(p_objMail.BCC))
                     {
-                        strArray3 = p_objMail.BCC.Split(new char[] { ';' });
-                        MailDoc = this.assigningPropertiesToMail(MailDoc, CommonMailLiterals.BlindCopyTo, strArray3);
+                        string[] blindCopyTo = p_objMail.BCC.Split(new char[] { ';' });
+                        MailDoc = this.assigningPropertiesToMail(MailDoc, CommonMailLiterals.BlindCopyTo, blindCopyTo);
                     }
                     if (!string.IsNullOrEmpty(p_objMail.CC))
                     {
-                        strArray4 = p_objMail.CC.Split(new char[] { ';' });
-                        MailDoc = this.assigningPropertiesToMail(MailDoc, CommonMailLiterals.CopyTo, strArray4);
+                        string[] copyTo = p_objMail.CC.Split(new char[] { ';' });
+                        MailDoc = this.assigningPropertiesToMail(MailDoc, CommonMailLiterals.CopyTo, copyTo);
                     }
-                    NotesRichTextItem item2 = MailDoc.CreateRichTextItem(CommonItemLiterals.Body);
-                    item2.AppendText(p_objMail.Body);
+                    NotesRichTextItem bodyItem = MailDoc.CreateRichTextItem(CommonItemLiterals.Body);
+                    bodyItem.AppendText(p_objMail.Body);
                     MailDoc = this.assigningPropertiesToMail(MailDoc, CommonItemLiterals.From, p_objMail.SenderEmailAddress);
                     MailDoc = this.assigningPropertiesToMail(MailDoc, CommonItemLiterals.Form, CommonMailLiterals.Memo);
                     MailDoc = this.assigningPropertiesToMail(MailDoc, CommonItemLiterals.Type, CommonMailLiterals.Memo);
@@ -1960,13 +1957,13 @@ namespace TORTEZA.NSFWriter
                     // ComputeWithForm runs the form's formulas before the folder-dependent dates
                     // are appended, so the formulas do not override those dates.
                     MailDoc.ComputeWithForm(true, false);
-                    string[] strArray = p_strFolder.Split(new char[] { Path.DirectorySeparatorChar });
-                    if (!string.IsNullOrEmpty(strArray[strArray.Length - 1]))
+                    string[] folders = p_strFolder.Split(new char[] { Path.DirectorySeparatorChar });
+                    if (!string.IsNullOrEmpty(folders[folders.Length - 1]))
                     {
                         // The leaf name is compared in upper case. "SentItems" gets only the
                         // posted date and "Drafts" gets the created and display dates. Any other
                         // folder gets the delivered date, plus the posted date when SentOn is set.
-                        switch (strArray[strArray.Length - 1].ToUpper())
+                        switch (folders[folders.Length - 1].ToUpper())
                         {
                             case "SENTITEMS":
                                 MailDoc.AppendItemValue(CommonMailLiterals.PostedDate, p_objMail.SentOn);
@@ -2010,7 +2007,7 @@ namespace TORTEZA.NSFWriter
                                 {
                                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToMailDoc", "Exception in write bytes", exception);
                                 }
-                                obj2 = item.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", fileName, CommonItemLiterals.Attachment);
+                                embeddedObject = item.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", fileName, CommonItemLiterals.Attachment);
                                 if (File.Exists(fileName))
                                 {
                                     File.Delete(fileName);
@@ -2045,9 +2042,9 @@ namespace TORTEZA.NSFWriter
                 // when the document was not written. Earlier embedded objects from the loop are
                 // not released here.
                 if (Marshal.IsComObject(MailDoc)) Marshal.ReleaseComObject(MailDoc);
-                if (obj2 != null)
+                if (embeddedObject != null)
                 {
-                    if (Marshal.IsComObject(obj2)) Marshal.ReleaseComObject(obj2);
+                    if (Marshal.IsComObject(embeddedObject)) Marshal.ReleaseComObject(embeddedObject);
                 }
                 if (item != null)
                 {
@@ -2069,15 +2066,12 @@ namespace TORTEZA.NSFWriter
             try
             {
                 NotesRichTextItem item = null;
-                NotesEmbeddedObject obj2 = null;
+                NotesEmbeddedObject embeddedObject = null;
                 if ((CalDoc != null) && !string.IsNullOrEmpty(p_replace))
                 {
-                    string[] strArray2;
-                    string[] strArray3;
-                    string[] strArray4;
                     CalDoc = this.assigningPropertiesToMail(CalDoc, CommonItemLiterals.Subject, p_objCal.Subject);
-                    NotesRichTextItem item2 = CalDoc.CreateRichTextItem(CommonItemLiterals.Body);
-                    item2.AppendText(p_objCal.Body);
+                    NotesRichTextItem bodyItem = CalDoc.CreateRichTextItem(CommonItemLiterals.Body);
+                    bodyItem.AppendText(p_objCal.Body);
                     CalDoc = this.assigningPropertiesToMail(CalDoc, CommonItemLiterals.From, p_objCal.SenderEmailAddress);
                     CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltChair, p_objCal.SenderEmailAddress);
                     CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.Chair, p_objCal.SenderEmailAddress);
@@ -2087,26 +2081,26 @@ namespace TORTEZA.NSFWriter
                     CalDoc = this.assigningPropertiesToMail(CalDoc, CommonItemLiterals.Type, "Appointment");
                     if ((p_objCal.Resources != null) && (p_objCal.Resources != ""))
                     {
-                        strArray2 = p_objCal.Resources.Split(new char[] { ';' });
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltFYINames, strArray2);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.FYIAttendees, strArray2);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetFYINames, strArray2);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpFYIAttendees, strArray2);
+                        string[] resources = p_objCal.Resources.Split(new char[] { ';' });
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltFYINames, resources);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.FYIAttendees, resources);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetFYINames, resources);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpFYIAttendees, resources);
                     }
                     if (!string.IsNullOrEmpty(p_objCal.RequiredAttendees))
                     {
-                        strArray3 = p_objCal.RequiredAttendees.Split(new char[] { ';' });
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.RequiredAttendees, strArray3);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltRequiredNames, strArray3);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetRequiredNames, strArray3);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpRequiredAttendees, strArray3);
+                        string[] requiredAttendees = p_objCal.RequiredAttendees.Split(new char[] { ';' });
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.RequiredAttendees, requiredAttendees);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltRequiredNames, requiredAttendees);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetRequiredNames, requiredAttendees);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpRequiredAttendees, requiredAttendees);
                     }
                     if (!string.IsNullOrEmpty(p_objCal.OptionalAttendees))
                     {
-                        strArray4 = p_objCal.OptionalAttendees.Split(new char[] { ';' });
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltOptionalNames, strArray4);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetOptionalNames, strArray4);
-                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpOptionalAttendees, strArray4);
+                        string[] optionalAttendees = p_objCal.OptionalAttendees.Split(new char[] { ';' });
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.AltOptionalNames, optionalAttendees);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.INetOptionalNames, optionalAttendees);
+                        CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.tmpOptionalAttendees, optionalAttendees);
                     }
                     CalDoc.AppendItemValue(CommonCalLiterals.AppointmentType, "0");
                     CalDoc = this.assigningPropertiesToMail(CalDoc, CommonCalLiterals.Location, p_objCal.Location);
@@ -2150,7 +2144,7 @@ namespace TORTEZA.NSFWriter
                                 {
                                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToCalDoc", "Exception in write bytes", exception);
                                 }
-                                obj2 = item.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", fileName, CommonItemLiterals.Attachment);
+                                embeddedObject = item.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", fileName, CommonItemLiterals.Attachment);
                                 if (File.Exists(fileName))
                                 {
                                     File.Delete(fileName);
@@ -2173,9 +2167,9 @@ namespace TORTEZA.NSFWriter
                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToCalDoc", "Document object is null or folder path is null");
                 }
                 if (Marshal.IsComObject(CalDoc)) Marshal.ReleaseComObject(CalDoc);
-                if (obj2 != null)
+                if (embeddedObject != null)
                 {
-                    if (Marshal.IsComObject(obj2)) Marshal.ReleaseComObject(obj2);
+                    if (Marshal.IsComObject(embeddedObject)) Marshal.ReleaseComObject(embeddedObject);
                 }
                 if (item != null)
                 {
