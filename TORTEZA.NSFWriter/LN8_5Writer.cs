@@ -1574,8 +1574,8 @@ namespace TORTEZA.NSFWriter
         [MethodImpl(MethodImplOptions.NoInlining)]
         private bool writeMailToNsf(Mail p_objMail, string p_FolderPath)
         {
-            string str5;
-            string str = string.Empty;
+            string lastFolderName;
+            string replace = string.Empty;
             bool flag = true;
             string fullPath = null;
             bool p_IsLarger = false;
@@ -1598,8 +1598,8 @@ namespace TORTEZA.NSFWriter
                 fullPath = p_FolderPath;
                 if (!string.IsNullOrEmpty(fullPath))
                 {
-                    str5 = fullPath.Trim(new char[] { Path.DirectorySeparatorChar });
-                    str = this.replaceCharacters(str5);
+                    lastFolderName = fullPath.Trim(new char[] { Path.DirectorySeparatorChar });
+                    replace = this.replaceCharacters(lastFolderName);
                 }
                 else
                 {
@@ -1610,7 +1610,7 @@ namespace TORTEZA.NSFWriter
                 NotesDocument mailDoc = this.m_MailNotesDatabase.CreateDocument();
                 if (mailDoc != null)
                 {
-                    flag = this.assigningPropertiesToMailDoc(mailDoc, p_objMail, str, p_FolderPath);
+                    flag = this.assigningPropertiesToMailDoc(mailDoc, p_objMail, replace, p_FolderPath);
                 }
                 else
                 {
