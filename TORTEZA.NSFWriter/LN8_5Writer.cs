@@ -2296,7 +2296,7 @@ namespace TORTEZA.NSFWriter
         [MethodImpl(MethodImplOptions.NoInlining)]
         private static string readRegistry()
         {
-            string str = null;
+            string version = null;
             string keyName = @"Lotus.NotesSession\CurVer";
             try
             {
@@ -2305,9 +2305,9 @@ namespace TORTEZA.NSFWriter
                 {
                     throw new NSFWriterException(NSFErrorCode.VersionNull);
                 }
-                foreach (string str2 in key.GetValueNames())
+                foreach (string valueName in key.GetValueNames())
                 {
-                    str = key.GetValue(str2).ToString();
+                    version = key.GetValue(valueName).ToString();
                     break;
                 }
             }
@@ -2319,7 +2319,7 @@ namespace TORTEZA.NSFWriter
             {
                 m_objLogFile.LogError("LN8_5Writer", "readRegistry", exception2);
             }
-            return str;
+            return version;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
@@ -2328,39 +2328,39 @@ namespace TORTEZA.NSFWriter
             try
             {
                 string sourceFileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), dllName);
-                object obj2 = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Lotus\Notes\", "Path", null);
-                // A missing Notes "Path" value makes obj2 null. ToString then throws, and the
+                object notesPath = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Lotus\Notes\", "Path", null);
+                // A missing Notes "Path" value makes notesPath null. ToString then throws, and the
                 // method returns false.
-                string destFileName = Path.Combine(obj2.ToString(), "SysToolsLNWriter.dll");
+                string destFileName = Path.Combine(notesPath.ToString(), "SysToolsLNWriter.dll");
                 if (File.Exists(sourceFileName))
                 {
                     File.Copy(sourceFileName, destFileName, true);
                 }
                 sourceFileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "lcppn.dll");
-                destFileName = Path.Combine(obj2.ToString(), "lcppn.dll");
+                destFileName = Path.Combine(notesPath.ToString(), "lcppn.dll");
                 if (File.Exists(sourceFileName))
                 {
                     File.Copy(sourceFileName, destFileName, true);
                 }
                 sourceFileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "ChilkatRelDll.lib");
-                destFileName = Path.Combine(obj2.ToString(), "ChilkatRelDll.lib");
+                destFileName = Path.Combine(notesPath.ToString(), "ChilkatRelDll.lib");
                 if (File.Exists(sourceFileName))
                 {
                     File.Copy(sourceFileName, destFileName, true);
                 }
                 sourceFileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "CkBaseRelDll.lib");
-                destFileName = Path.Combine(obj2.ToString(), "CkBaseRelDll.lib");
+                destFileName = Path.Combine(notesPath.ToString(), "CkBaseRelDll.lib");
                 if (File.Exists(sourceFileName))
                 {
                     File.Copy(sourceFileName, destFileName, true);
                 }
                 sourceFileName = Path.Combine(Path.GetDirectoryName(Assembly.GetExecutingAssembly().Location), "lcppn80.dll");
-                destFileName = Path.Combine(obj2.ToString(), "lcppn80.dll");
+                destFileName = Path.Combine(notesPath.ToString(), "lcppn80.dll");
                 if (File.Exists(sourceFileName))
                 {
                     File.Copy(sourceFileName, destFileName, true);
                 }
-                destFileName = Path.Combine(obj2.ToString(), "SysToolsLNWriter.dll");
+                destFileName = Path.Combine(notesPath.ToString(), "SysToolsLNWriter.dll");
                 string arguments = "/s " + "\"" + destFileName + "\"";
                 Process process = new Process();
                 process.StartInfo.FileName = "regsvr32.exe";
@@ -2389,8 +2389,8 @@ namespace TORTEZA.NSFWriter
                 bool flag = Convert.ToBoolean(str);
                 if (flag)
                 {
-                    object obj2 = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Lotus\Notes\", "Path", null);
-                    string path = obj2.ToString();
+                    object notesPath = Registry.GetValue(@"HKEY_LOCAL_MACHINE\Software\Lotus\Notes\", "Path", null);
+                    string path = notesPath.ToString();
                     // RegisterLNCOM takes the Notes folder, also when the writer DLL is in it
                     // already: it copies the files into that folder and registers them there.
                     if (!string.IsNullOrEmpty(path))
@@ -2455,16 +2455,16 @@ namespace TORTEZA.NSFWriter
         [MethodImpl(MethodImplOptions.NoInlining)]
         internal static void loadDominoAssembly()
         {
-            string strPath = "";
+            string strVersion = "";
             try
             {
                 if (m_LotusNotesSession == null)
                 {
-                    strPath = readRegistry();
+                    strVersion = readRegistry();
                     Assembly assembly = null;
-                    if (!string.IsNullOrEmpty(strPath))
+                    if (!string.IsNullOrEmpty(strVersion))
                     {
-                        switch (strPath)
+                        switch (strVersion)
                         {
                             case "Lotus.NotesSession.6.5":
                                 assembly = Assembly.LoadFrom(Path.Combine(AppDomain.CurrentDomain.BaseDirectory, @"Assembly\6.5\Interop.Domino.dll"));
@@ -2487,11 +2487,11 @@ namespace TORTEZA.NSFWriter
                         // The session is initialised with a null password, which relies on the
                         // Notes client's current ID.
                         string newPassword = null;
-                        foreach (Type type2 in types)
+                        foreach (Type assemblyType in types)
                         {
-                            if (type2.Name == "NotesSessionClass")
+                            if (assemblyType.Name == "NotesSessionClass")
                             {
-                                type = type2;
+                                type = assemblyType;
                                 break;
                             }
                         }
