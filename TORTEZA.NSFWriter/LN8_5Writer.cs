@@ -1837,7 +1837,7 @@ namespace TORTEZA.NSFWriter
                     }
                     if ((obj_Task.Attachments != null) && (obj_Task.Attachments.Count > 0))
                     {
-                        item = TaskDoc.CreateRichTextItem("Attachment");
+                        item = TaskDoc.CreateRichTextItem(CommonItemLiterals.Attachment);
                         for (int i = 0; i < obj_Task.Attachments.Count; i++)
                         {
                             try
@@ -1859,7 +1859,7 @@ namespace TORTEZA.NSFWriter
                                 {
                                     m_objLogFile.LogError("LN8_5Writer", "assigningPropertiesToTaskDoc", "Exception in write bytes", exception);
                                 }
-                                item.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", fileName, "Attachment");
+                                item.EmbedObject(EMBED_TYPE.EMBED_ATTACHMENT, "", fileName, CommonItemLiterals.Attachment);
                                 if (File.Exists(fileName))
                                 {
                                     File.Delete(fileName);
