@@ -417,7 +417,7 @@ namespace TORTEZA.NSFWriter
         [MethodImpl(MethodImplOptions.NoInlining)]
         private void CreateOverflowNSF(Folder p_objFolder)
         {
-            NotesDatabase p_objNotesDB = null;
+            NotesDatabase notesDb = null;
             bool p_IsLarger = false;
             string f_strFolderPath = string.Empty;
             try
@@ -433,7 +433,7 @@ namespace TORTEZA.NSFWriter
                     // folder already exists from AddFolder.
                     if (p_IsLarger)
                     {
-                        p_objNotesDB = this.createNSF(p_IsLarger);
+                        notesDb = this.createNSF(p_IsLarger);
                         // replaceCharacters turns the escaped sequences %5C, %25 and %2F into "_",
                         // so they never become extra folder levels.
                         f_strFolderPath = this.replaceCharacters(f_strFolderPath);
@@ -482,7 +482,7 @@ namespace TORTEZA.NSFWriter
                                 if (pathBytes.Length > 130)
                                 {
                                     string updatedPath = Path.DirectorySeparatorChar + "UpdatedFolder" + Path.DirectorySeparatorChar + fullPath.Substring(fullPath.LastIndexOf(Path.DirectorySeparatorChar) + 1);
-                                    p_objNotesDB.EnableFolder(updatedPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
+                                    notesDb.EnableFolder(updatedPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                     ExportFileInfo eptFileInfo = new ExportFileInfo();
                                     eptFileInfo.OriginalFileName = fullPath;
                                     eptFileInfo.ChangedFileName = updatedPath;
@@ -493,7 +493,7 @@ namespace TORTEZA.NSFWriter
                                 }
                                 else
                                 {
-                                    p_objNotesDB.EnableFolder(fullPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
+                                    notesDb.EnableFolder(fullPath.TrimStart(new char[] { Path.DirectorySeparatorChar }));
                                 }
                             }
                             catch (Exception exception)
