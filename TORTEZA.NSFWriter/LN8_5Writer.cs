@@ -194,8 +194,8 @@ namespace TORTEZA.NSFWriter
                 this.m_IsHTML = p_objCreateParam.IsHtml;
                 // The writer subscribes to its own events, so drive-full and renamed-folder
                 // notices raised here are forwarded to the base class's public events.
-                this.eDriveFullInfo += new ExportDriveFullInfo(this.LN8_5Writer_eDriveFullInfo);
-                this.onExportFileNameChanged += new ExportFileNameChanged(this.LN8_5Writer_eOnLongPathToExport);
+                this.eDriveFullInfo += this.LN8_5Writer_eDriveFullInfo;
+                this.onExportFileNameChanged += this.LN8_5Writer_eOnLongPathToExport;
                 this.m_guid = Guid.NewGuid();
                 bool p_IsLarger = false;
                 // If the COM class cannot be created, for example because it is not registered,
