@@ -2849,44 +2849,42 @@ namespace TORTEZA.NSFWriter
         private int[] getWeekDay(int num, out int count)
         {
             count = 0;
-            int[] numArray = new int[7];
-            int[] numArray2;
-            numArray2 = numArray;
+            int[] weekDays = new int[7];
             try
             {
                 if ((1 & num) == 1)
                 {
-                    numArray2[0] = 1;
+                    weekDays[0] = 1;
                     count++;
                 }
                 if ((2 & num) == 2)
                 {
-                    numArray2[1] = 1;
+                    weekDays[1] = 1;
                     count++;
                 }
                 if ((4 & num) == 4)
                 {
-                    numArray2[2] = 1;
+                    weekDays[2] = 1;
                     count++;
                 }
                 if ((8 & num) == 8)
                 {
-                    numArray2[3] = 1;
+                    weekDays[3] = 1;
                     count++;
                 }
                 if ((0x10 & num) == 0x10)
                 {
-                    numArray2[4] = 1;
+                    weekDays[4] = 1;
                     count++;
                 }
                 if ((0x20 & num) == 0x20)
                 {
-                    numArray2[5] = 1;
+                    weekDays[5] = 1;
                     count++;
                 }
                 if ((0x40 & num) == 0x40)
                 {
-                    numArray2[6] = 1;
+                    weekDays[6] = 1;
                     count++;
                 }
             }
@@ -2894,7 +2892,7 @@ namespace TORTEZA.NSFWriter
             {
                 m_objLogFile.LogError("LN8_5Writer", "getWeekDay", exception);
             }
-            return numArray2;
+            return weekDays;
         }
 
         [MethodImpl(MethodImplOptions.NoInlining)]
